@@ -11,6 +11,13 @@ public class Global : MonoBehaviour
 
     public static bool isPointed;
 
+    public static bool isEnemyFound;
+    public static bool isEnemyHit;
+    public static bool isEnemyDie;
+    public static bool isBulletHit;
+    public static bool touchBoundary;
+    public static bool isPlayerRange;
+
     public static bool isFire;
     public static bool isShoot = false;
     public static float hitRange = 6;
@@ -18,7 +25,7 @@ public class Global : MonoBehaviour
     public static Transform playerTerrain;
     public static Transform enemyTerrain;
 
-    public static int currentHealth;
+    public static float currentHealth;
     public static int defaultHealth = 500;
 
     public static bool isFailed;
@@ -65,6 +72,7 @@ public class Global : MonoBehaviour
 
     void Start()
     {
+        loadDefluatValue();
         // Only Chinese selects "C"; every other system language falls back to "E".
         if (Application.systemLanguage == SystemLanguage.Chinese)
         {

@@ -250,7 +250,7 @@ public class PlayerRotation : MonoBehaviour
             character.transform.position = tempPos;
         }
 
-        if(SPlayerProperties.playerHealth <=0)
+        if(Global.currentHealth <=0)
         {
             SelWeapon = 0;
             changeWeapon();
@@ -278,7 +278,7 @@ public class PlayerRotation : MonoBehaviour
         if (Global.isFailed)
             return;
 
-        int health = Global.currentHealth;
+        int health = (int)Global.currentHealth;
         healthText.text = "Health:" + (health / 5) + "%";
         setHealthColor(health);
 
@@ -304,7 +304,7 @@ public class PlayerRotation : MonoBehaviour
         }
 
        
-        if (SPlayerProperties.playerHealth <= 0)
+        if (Global.currentHealth <= 0)
         {
             GUI.DrawTexture(new Rect(SW * (float)0.2, SH * (float)0.2, SW * (float)0.6, SH * (float)0.6), texBGOver);
             if (GUI.Button(new Rect(SW * (float)0.25, SH * (float)0.5, SW * (float)0.18, SH * (float)0.11), string.Empty, texRestart))
@@ -343,7 +343,7 @@ public class PlayerRotation : MonoBehaviour
         }
 
 
-        if (isPause && SPlayerProperties.playerHealth > 0 && !CharacterEnemyAI.isCheckPointsClear)
+        if (isPause && Global.currentHealth > 0 && !CharacterEnemyAI.isCheckPointsClear)
         {
 
             print("is pause");
@@ -395,6 +395,11 @@ public class PlayerRotation : MonoBehaviour
                 StartCoroutine(CameraJerk());
             }
         }
+    }
+
+    public virtual void pauseBtnScript()
+    {
+        isPause = true;
     }
 
     public virtual void fireUp()

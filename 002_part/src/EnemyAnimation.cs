@@ -229,7 +229,8 @@ public class EnemyAnimation : MonoBehaviour
         else
         {
             // Enemy4 is excluded here because it does its own chase under touchBoundary further
-            // down.
+            // down; it and TowerEnemy1 also turn to the player only in their own branches, so
+            // that they can patrol.
             if (this.transform.gameObject.name != "Enemy4")
             {
                 moveEnemyToPlayer();
@@ -241,7 +242,8 @@ public class EnemyAnimation : MonoBehaviour
 
                 obj = GameObject.FindGameObjectWithTag("PlayerPointer");
             }
-            transform.LookAt(obj.transform.position);
+            if (this.transform.gameObject.name != "Enemy4" && this.transform.gameObject.name != "TowerEnemy1")
+                transform.LookAt(obj.transform.position);
 
         }
         if (this.transform.gameObject.name == "Enemy4")
