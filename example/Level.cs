@@ -7,7 +7,7 @@ public static class Level
 {
     static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
 
-    static GameObject Put(string name, Vector3 at = default, string tag = "Untagged", GameObject parent = null)
+    public static GameObject Put(string name, Vector3 at = default, string tag = "Untagged", GameObject parent = null)
     {
         var g = new GameObject(name) { tag = tag };
         g.transform.position = at;
@@ -91,31 +91,12 @@ public static class Level
         shooter.projectile = bullet;
         shooter.fireHold = muzzle;
 
-        var damage = new Texture2D { name = "damage" };
-        void Enemy(string name, string tag, Vector3 at, Vector3 point1, Vector3 point2, bool gunOnChild = false)
-        {
-            var g = Put(name, at, tag);
-            g.AddComponent<BoxCollider>().size = V(1, 2, 1);
-            var enemy = With<EnemyAnimation>(g, typeof(Rigidbody), typeof(Animation), typeof(AudioSource));
-            enemy.target = g;
-            enemy.model = g.transform;
-            enemy.player = player;
-            enemy.image = damage;
-            enemy.point1 = Put(name + "Point1", point1).transform;
-            enemy.point2 = Put(name + "Point2", point2).transform;
-            enemy.moveAnim = Clip("Walk");
-            enemy.attackAnim = Clip("Fire_standing");
-            enemy.idleAnim = Clip("Idle");
-            var fire = (gunOnChild ? Put(name + "Gun", at, parent: g) : g).AddComponent<Enemy_Fire_Script>();
-            fire.flame = flame;
-            fire.enabled = false;
-        }
-        Enemy("Enemy", "Enemy", V(10, 1, 0), V(15, 1, 0), V(5, 1, 0));
-        Enemy("Enemy1", "Enemy1", V(-5, 1, 25), V(5, 1, 25), V(-5, 1, 25));
-        Enemy("Enemy4", "Enemy4", V(-10, 1, -25), V(-10, 1, -30), V(-10, 1, -40));
-        Enemy("TowerEnemy", "Enemy2", V(0, 1, -15), V(0, 1, -15), V(0, 1, -15));
-        Enemy("TowerEnemy1", "Enemy2", V(15, 1, -15), V(15, 1, -12), V(5, 1, -12));
-        Enemy("M2P", "TankEnemy", V(-15, 1, 0), V(-15, 1, 0), V(-15, 1, 0), true);
+        Enemy("Enemy", "Enemy", V(10, 1, 0), V(15, 1, 0), V(5, 1, 0), player, flame);
+        Enemy("Enemy1", "Enemy1", V(-5, 1, 25), V(5, 1, 25), V(-5, 1, 25), player, flame);
+        Enemy("Enemy4", "Enemy4", V(-10, 1, -25), V(-10, 1, -30), V(-10, 1, -40), player, flame);
+        Enemy("TowerEnemy", "Enemy2", V(0, 1, -15), V(0, 1, -15), V(0, 1, -15), player, flame);
+        Enemy("TowerEnemy1", "Enemy2", V(15, 1, -15), V(15, 1, -12), V(5, 1, -12), player, flame);
+        Enemy("M2P", "TankEnemy", V(-15, 1, 0), V(-15, 1, 0), V(-15, 1, 0), player, flame, true);
 
         var soldier = With<EnemyBulletRotate>(Put("BulletSoldier", V(20, 1, 20)), typeof(Rigidbody), typeof(Animation));
         Put("Flame", V(20, 1, 20), parent: soldier.gameObject);
@@ -147,5 +128,26 @@ public static class Level
         climber.idleAnim = Clip("Idle");
         climber.SoldAIscriptInvoke = climber.gameObject.AddComponent<SoldierAI>();
         climber.SoldAIscriptInvoke.enabled = false;
+    }
+
+    /// <summary>An enemy with EnemyAnimation, its patrol points, collider, clips, hit sound and a fire script (on a child for M2P).</summary>
+    public static EnemyAnimation Enemy(string name, string tag, Vector3 at, Vector3 point1, Vector3 point2, GameObject player, GameObject flame, bool gunOnChild = false)
+    {
+        var g = Put(name, at, tag);
+        g.AddComponent<BoxCollider>().size = V(1, 2, 1);
+        var enemy = With<EnemyAnimation>(g, typeof(Rigidbody), typeof(Animation), typeof(AudioSource));
+        enemy.target = g;
+        enemy.model = g.transform;
+        enemy.player = player;
+        enemy.image = new Texture2D { name = "damage" };
+        enemy.point1 = Put(name + "Point1", point1).transform;
+        enemy.point2 = Put(name + "Point2", point2).transform;
+        enemy.moveAnim = Clip("Walk");
+        enemy.attackAnim = Clip("Fire_standing");
+        enemy.idleAnim = Clip("Idle");
+        var fire = (gunOnChild ? Put(name + "Gun", at, parent: g) : g).AddComponent<Enemy_Fire_Script>();
+        fire.flame = flame;
+        fire.enabled = false;
+        return enemy;
     }
 }

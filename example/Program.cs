@@ -105,7 +105,7 @@ public static class Program
         if (player.weaponAnimator.gameObject.activeSelf) open.Add($"WeaponList({player.weaponAnimator.state})");
         foreach (var name in new[] { "ZoomSlider", "MapView", "CheckpointArrow" })
             if (GameObject.Find(name)) open.Add(name);
-        Console.WriteLine($"  {hud.text} ({colour}) | gun {string.Join(",", guns)} | open {string.Join(", ", open)} | FOV {player.GetComponent<Camera>().fieldOfView} | time scale {Time.timeScale} | t {Time.time:0.00}");
+        Console.WriteLine($"  {hud.text} ({colour}) | gun {string.Join(",", guns)} | shown {string.Join(", ", open)} | FOV {player.GetComponent<Camera>().fieldOfView} | time scale {Time.timeScale} | t {Time.time:0.00}");
         foreach (var entry in Engine.Log.Skip(logged).GroupBy(l => l))
             Console.WriteLine("  " + entry.Key + (entry.Count() > 1 ? " x" + entry.Count() : ""));
         foreach (var name in Watched)
