@@ -46,7 +46,7 @@ public static class Level
         Put("Apache(Clone)", V(30, 20, 30)).AddComponent<AudioSource>();
         Put("HeliCamera").AddComponent<folowHeli>();
         Put("Military_gate1", V(-20, 1.5f, 20), "Military").AddComponent<BoxCollider>().size = V(4, 3, 1);
-        Put("Container", V(20, 1, 0), "Container").AddComponent<BoxCollider>().size = V(2, 2, 2);
+        Put("Container", V(8, 1, 8), "Container").AddComponent<BoxCollider>().size = V(2, 2, 2);
 
         var cam = Put("PlayerCamera", V(0, 1.5f, 0), "MainCamera");
         cam.AddComponent<Camera>();
