@@ -68,7 +68,6 @@ public static class Level
         rotation.prefabExplosion = explosion;
         rotation.healthText = Put("HealthText").AddComponent<Text>();
         rotation.zoomSlider = Put("ZoomSlider").AddComponent<Slider>();
-        rotation.sniperZoomImage = Put("SniperZoom").AddComponent<Image>();
         rotation.mapView = Put("MapView");
         rotation.weaponAnimator = Put("WeaponList").AddComponent<Animator>();
         rotation.currentWeaponImage = Enumerable.Range(1, 5).Select(i => Hidden("WeaponImage" + i).AddComponent<Image>()).ToArray();
@@ -87,9 +86,7 @@ public static class Level
 
         var muzzle = Put("Muzzle", V(0, 1.5f, 0.5f));
         muzzle.transform.rotation = Quaternion.Euler(0, 90, 0);
-        var shooter = muzzle.AddComponent<Shoot_Bullet>();
-        shooter.projectile = bullet;
-        shooter.fireHold = muzzle;
+        muzzle.AddComponent<Shoot_Bullet>().projectile = bullet;
 
         Enemy("Enemy", "Enemy", V(10, 1, 0), V(15, 1, 0), V(5, 1, 0), player, flame);
         Enemy("Enemy1", "Enemy1", V(-5, 1, 25), V(5, 1, 25), V(-5, 1, 25), player, flame);
@@ -116,10 +113,16 @@ public static class Level
         marker.targetTransform = chaser.transform;
         marker.faceForward = true;
 
-        var climber = With<StairSoldierAI>(Put("StairSoldier", V(0, -5, 0)), typeof(Rigidbody), typeof(Animation));
-        climber.player = player.transform;
-        climber.target = spawn.transform;
-        climber.checkHitByEnemy = spawn.transform;
+        Climber("StairSoldier", V(0, -5, 0), player.transform, spawn.transform, flame);
+    }
+
+    /// <summary>A stair soldier climbing toward the player, with its SoldierAI waiting switched off.</summary>
+    public static StairSoldierAI Climber(string name, Vector3 at, Transform player, Transform target, GameObject flame)
+    {
+        var climber = With<StairSoldierAI>(Put(name, at), typeof(Rigidbody), typeof(Animation));
+        climber.player = player;
+        climber.target = target;
+        climber.checkHitByEnemy = target;
         climber.model = climber.transform;
         climber.posGo = climber.transform;
         climber.flame = flame;
@@ -128,6 +131,7 @@ public static class Level
         climber.idleAnim = Clip("Idle");
         climber.SoldAIscriptInvoke = climber.gameObject.AddComponent<SoldierAI>();
         climber.SoldAIscriptInvoke.enabled = false;
+        return climber;
     }
 
     /// <summary>An enemy with EnemyAnimation, its patrol points, collider, clips, hit sound and a fire script (on a child for M2P).</summary>

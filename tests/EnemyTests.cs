@@ -57,6 +57,7 @@ public class EnemyTests : Scene
         Engine.Step(36);
         Assert.Equal(500 - 36 * 0.085f, Global.currentHealth, 2);
         Assert.True(enemy.GetComponent<AudioSource>().isPlaying);
+        Assert.Contains("draw damage (0, 0, 1280, 720)", Engine.Log);
         Engine.Step(36);
         Assert.Equal(500 - 36 * 0.085f, Global.currentHealth, 2);
 

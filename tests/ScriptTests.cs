@@ -83,28 +83,13 @@ public class ScriptTests : Scene
         Near(stop, chaser.transform.position);
     }
 
-    static StairSoldierAI Climber(string name, Vector3 at, GameObject flame)
-    {
-        var soldier = Actor<StairSoldierAI>(name, at);
-        soldier.player = Level.Put(name + "Top", at + V(0, 1, 0)).transform;
-        soldier.checkHitByEnemy = soldier.player;
-        soldier.model = soldier.transform;
-        soldier.posGo = soldier.transform;
-        soldier.flame = flame;
-        soldier.moveAnim = Clip("Climb");
-        soldier.attackAnim = Clip("Shoot");
-        soldier.idleAnim = Clip("Idle");
-        soldier.SoldAIscriptInvoke = soldier.gameObject.AddComponent<SoldierAI>();
-        soldier.SoldAIscriptInvoke.enabled = false;
-        return soldier;
-    }
-
     [Fact]
     public void StairSoldierClimbsToThePlayerThenSoldierAIAttacksAndADyingOneDrops()
     {
         var flame = Engine.Prefab(Level.Put("Flame"));
-        var climber = Climber("Climber", V(0, 0, 0), flame);
-        var dying = Climber("Dying", V(5, 0, 0), flame);
+        var top = Level.Put("Top", V(0, 1, 0)).transform;
+        var climber = Level.Climber("Climber", V(0, 0, 0), top, top, flame);
+        var dying = Level.Climber("Dying", V(5, 0, 0), Level.Put("DyingTop", V(5, 1, 0)).transform, top, flame);
         dying.GetComponent<Animation>().Play("Daying_on_back");
 
         Engine.Step(30);
