@@ -228,7 +228,7 @@ public class PlayerTests : Scene
         player.yesBtn();
         player.weapon5Script();
         Assert.True(player.buyDialog.activeSelf);
-        Assert.Empty(Shown.Where(g => g == "bazokaGun"));
+        Assert.DoesNotContain("bazokaGun", Shown);
 
         AppStore.AnswerPaidInTest(true);
         player.yesBtn();
