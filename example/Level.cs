@@ -22,7 +22,7 @@ public static class Level
         return g;
     }
 
-    static T With<T>(GameObject g, params System.Type[] others) where T : Component, new()
+    public static T With<T>(GameObject g, params System.Type[] others) where T : Component, new()
     {
         foreach (var type in others) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(g, null);
         return g.AddComponent<T>();

@@ -4,13 +4,8 @@ using Xunit;
 /// <summary>Jobs 5 and 18 to 23: the other scripts, each on a small scene.</summary>
 public class ScriptTests : Scene
 {
-    static T Actor<T>(string name, Vector3 at) where T : MonoBehaviour, new()
-    {
-        var g = Level.Put(name, at);
-        g.AddComponent<Rigidbody>();
-        g.AddComponent<Animation>();
-        return g.AddComponent<T>();
-    }
+    static T Actor<T>(string name, Vector3 at) where T : MonoBehaviour, new() =>
+        Level.With<T>(Level.Put(name, at), typeof(Rigidbody), typeof(Animation));
 
     static AnimationClip Clip(string name) => new AnimationClip { name = name };
 
