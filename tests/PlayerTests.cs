@@ -19,7 +19,10 @@ public class PlayerTests : Scene
 
     static bool Logged(string prefix, int from = 0) => Engine.Log.Skip(from).Any(l => l.StartsWith(prefix));
 
-    string[] Shown => new[] { guns.GunTT, guns.GunMachine, guns.RL, guns.rocketGun, guns.bazokaGun }.Where(g => g.activeSelf).Select(g => g.name).ToArray();
+    string[] Shown => ShownOf(guns);
+
+    static string[] ShownOf(PlayerProperties p) =>
+        new[] { p.GunTT, p.GunMachine, p.RL, p.rocketGun, p.bazokaGun }.Where(g => g.activeSelf).Select(g => g.name).ToArray();
 
     [Fact]
     public void HudShowsHealthAndTurnsTheCrosshairRedOnAnEnemyOrACheckpointContainer()
@@ -210,7 +213,7 @@ public class PlayerTests : Scene
         Engine.Reset();
         Level.Build();
         Engine.Step();
-        Assert.Equal(new[] { "GunMachine" }, new[] { "GunTT", "GunMachine", "RL", "rocketGun", "bazokaGun" }.Where(g => GameObject.Find(g)));
+        Assert.Equal(new[] { "GunMachine" }, ShownOf(GameObject.Find("PlayerProperties").GetComponent<PlayerProperties>()));
     }
 
     [Fact]
