@@ -134,6 +134,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The GUI event of an OnGUI call: the stand-in makes one call a frame, its repaint.</summary>
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type => EventType.Repaint;
+    }
+
+    public enum EventType { Repaint = 7 }
+
     public class CharacterController : Component { }
 
     public class Renderer : Component

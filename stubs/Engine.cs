@@ -155,7 +155,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => Engine.keys.Contains(name);
     }
 
-    public enum SystemLanguage { Chinese = 6, English = 10 }
+    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41 }
 
     public static class Application
     {

@@ -168,6 +168,7 @@ namespace UnityEngine
     {
         public const float Infinity = float.PositiveInfinity;
         public static float Sign(float f) => f >= 0 ? 1 : -1;
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

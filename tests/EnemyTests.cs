@@ -67,6 +67,23 @@ public class EnemyTests : Scene
     }
 
     [Fact]
+    public void DrainFollowsGameTimeAndEndsAtZero()
+    {
+        Enemy("Enemy1", V(0, 1, 10), V(0, 1, 10), V(0, 1, 10), "Enemy1");
+        Global.isShoot = true;
+        Engine.Step(40);
+        float health = Global.currentHealth;
+        Time.timeScale = 0;
+        Engine.Step(60);
+        Assert.Equal(health, Global.currentHealth);
+
+        Time.timeScale = 1;
+        Global.currentHealth = 0.1f;
+        Engine.Step(20);
+        Assert.Equal(0, Global.currentHealth);
+    }
+
+    [Fact]
     public void NothingDrainsWhileTheGameIsPaused()
     {
         var enemy = Enemy("M2P", V(-10, 1, 0), V(-10, 1, 0), V(-10, 1, 0));

@@ -110,6 +110,7 @@ public class PlayerTests : Scene
     [Fact]
     public void RocketFliesAlongTheAimAndBlowsUpTheGateItWasAimedAt()
     {
+        PlayerPrefs.SetString("Sound", "True");
         player.weapon3Script();
         player.transform.LookAt(V(-20, 1.5f, 20));
         player.fireDown();
@@ -121,6 +122,7 @@ public class PlayerTests : Scene
 
         Engine.Step(40);
         Assert.NotNull(GameObject.Find("Military_gate1"));
+        player.transform.LookAt(V(0, 20, 1));
         Engine.Step(35);
         Assert.Null(GameObject.Find("Military_gate1"));
         Assert.Contains("sound blast", Engine.Log);

@@ -27,7 +27,7 @@ public class ScriptTests : Scene
         Near(V(0, 1, 0.5f), bullet.transform.position);
 
         Engine.Key("space");
-        Engine.Step(1);
+        Engine.Step(2);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Untagged").Length - 1);
         Engine.Step(300);
         Assert.Null(GameObject.Find("Bullet(Clone)"));

@@ -72,7 +72,8 @@ public class EnemyBulletRotate : MonoBehaviour
                
                 
                 // Moves along the model's forward axis at localSpeed units per second. This is 9
-                // by default and 0 once point1 is reached.
+                // by default, 0 at point1, and back to its start value once point1 is out of reach.
+                localSpeed = (int)tempspeed;
                 Vector3 forwardMove = model.TransformDirection (0,0, localSpeed);
                 GetComponent<Rigidbody> ().MovePosition (new Vector3 (GetComponent<Rigidbody> ().position.x, GetComponent<Rigidbody> ().position.y, GetComponent<Rigidbody> ().position.z) + forwardMove * Time.deltaTime);
                 

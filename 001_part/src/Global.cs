@@ -73,8 +73,9 @@ public class Global : MonoBehaviour
     void Start()
     {
         loadDefluatValue();
-        // Only Chinese selects "C"; every other system language falls back to "E".
-        if (Application.systemLanguage == SystemLanguage.Chinese)
+        // Only Chinese (plain, Simplified or Traditional, as devices report it) selects "C"; every
+        // other system language falls back to "E".
+        if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
             Global.languge = "C";
             //CN

@@ -439,7 +439,8 @@ public class PlayerRotation : MonoBehaviour
 
             if (rlGunBurst > 0)
             {
-                AudioSource.PlayClipAtPoint(RLFireSound, this.transform.position);
+                if (PlayerPrefs.GetString("Sound") == "True")
+                    AudioSource.PlayClipAtPoint(RLFireSound, this.transform.position);
                 float y = this.transform.position.y + 0.05f;
                 Vector3 tempPos = character.transform.position;
                 tempPos.y = y;
@@ -542,6 +543,8 @@ public class PlayerRotation : MonoBehaviour
 	public virtual IEnumerator checkHit()
 	{
         Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5F, 0.5F, 0F));
+		// Its own hit, as checkTarget rewrites the shared one from OnGUI during the waits below.
+		RaycastHit hit;
 
 		if (!Physics.Raycast (this.transform.position, this.transform.TransformDirection (Vector3.forward), out hit, Mathf.Infinity, layerMask))
 			yield break;
@@ -553,12 +556,14 @@ public class PlayerRotation : MonoBehaviour
 			if (hit.collider.tag == "Enemy1"  || hit.collider.tag == "Enemy") 
 			{
 				yield return new WaitForSeconds (0.2f);
-				AudioSource.PlayClipAtPoint(blastFireSound,this.transform.position);
+				if (PlayerPrefs.GetString("Sound") == "True")
+					AudioSource.PlayClipAtPoint(blastFireSound,this.transform.position);
 			}
             else if (hit.collider.name == "Military_gate1" || hit.collider.name == "Military_gate2")
             {
                 yield return new WaitForSeconds(0.5f);
-                AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
+                if (PlayerPrefs.GetString("Sound") == "True")
+                    AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
                 explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation) as GameObject;
 
                 Destroy(explosion, 2.0f);
@@ -569,7 +574,8 @@ public class PlayerRotation : MonoBehaviour
             else if(hit.collider.tag=="Tower" || hit.collider.tag == "Untagged" || hit.collider.tag =="Terrain")
             {
                 explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation) as GameObject;
-                AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
+                if (PlayerPrefs.GetString("Sound") == "True")
+                    AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
                 Destroy(explosion, 2.0f);
                 Destroy(prefebRL);
             }

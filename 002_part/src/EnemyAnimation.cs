@@ -64,12 +64,11 @@ public class EnemyAnimation : MonoBehaviour
         {
                 if (show)
                 {
-                        // The drain is applied per OnGUI call, not per second. Unity can call
-                        // OnGUI several times a frame (layout and repaint events), so the total
-                        // loss depends on frame rate and event count.
-                        Global.currentHealth -= 0.085f;
-                        // Once health reaches zero or below, the sound and overlay stop, but
-                        // health is still reduced on each call while the guard above holds.
+                        // Drained on the repaint call alone, as OnGUI runs several times a
+                        // frame, at 5.1 a second (0.085 a frame at 60 fps), down to zero.
+                        if (Event.current.type == EventType.Repaint)
+                            Global.currentHealth = Mathf.Max(0, Global.currentHealth - 5.1f * Time.deltaTime);
+                        // Once health reaches zero, the sound and overlay stop.
                         if (Global.currentHealth > 0)
                         {
 
@@ -154,7 +153,7 @@ public class EnemyAnimation : MonoBehaviour
                         child.enabled = true;
                     GetComponent<Animation>().Play("Fire_standing");
                     shootEnemeRange = false;
-                    transform.LookAt(child.transform.position);
+                    transform.LookAt(obj.transform.position);
                     
                 }
 
