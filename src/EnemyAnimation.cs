@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class EnemyAnimation : MonoBehaviour
 {
     public GameObject target;
-    private GameObject obj;
+    private GameObject playerPointer;
     private RaycastHit hit;
     public Texture image;
     private bool show;
@@ -48,7 +48,7 @@ public class EnemyAnimation : MonoBehaviour
             me = transform;
 
         }
-        StartCoroutine(WaitAndShow(0.6f)); obj = GameObject.FindGameObjectWithTag("PlayerPointer");
+        StartCoroutine(WaitAndShow(0.6f)); playerPointer = GameObject.FindGameObjectWithTag("PlayerPointer");
     }
     /// <summary>
     /// Drains health and flashes the overlay while this enemy's ray is on the player (isHit) or
@@ -109,7 +109,7 @@ public class EnemyAnimation : MonoBehaviour
         {
             // The lerp fraction is Time.deltaTime * 0.05, about 0.00083 at 60 fps, so the enemy
             // creeps toward the pointer instead of snapping to it.
-            this.transform.position = Vector3.Lerp(gameObject.transform.position, obj.transform.position, Time.deltaTime * 0.05f);
+            this.transform.position = Vector3.Lerp(gameObject.transform.position, playerPointer.transform.position, Time.deltaTime * 0.05f);
         }
         RaycastHit hit;
 
@@ -153,7 +153,7 @@ public class EnemyAnimation : MonoBehaviour
                         child.enabled = true;
                     GetComponent<Animation>().Play("Fire_standing");
                     shootEnemeRange = false;
-                    transform.LookAt(obj.transform.position);
+                    transform.LookAt(playerPointer.transform.position);
                     
                 }
 
@@ -235,14 +235,14 @@ public class EnemyAnimation : MonoBehaviour
                 moveEnemyToPlayer();
             }
 
-            // obj is looked up again only while following the player, so LookAt depends on a
-            // PlayerPointer-tagged object being present.
-            if (isFellowPlayer && obj == null) {
+            // playerPointer is looked up again only while following the player, so LookAt depends
+            // on a PlayerPointer-tagged object being present.
+            if (isFellowPlayer && playerPointer == null) {
 
-                obj = GameObject.FindGameObjectWithTag("PlayerPointer");
+                playerPointer = GameObject.FindGameObjectWithTag("PlayerPointer");
             }
             if (this.transform.gameObject.name != "Enemy4" && this.transform.gameObject.name != "TowerEnemy1")
-                transform.LookAt(obj.transform.position);
+                transform.LookAt(playerPointer.transform.position);
 
         }
         if (this.transform.gameObject.name == "Enemy4")
@@ -285,7 +285,7 @@ public class EnemyAnimation : MonoBehaviour
             }
             else
             {
-                transform.LookAt(obj.transform.position);
+                transform.LookAt(playerPointer.transform.position);
                 // The enemy closes in at step units per second until it is within 20 units, then
                 // stands and fires. Its own y is kept, so it does not climb or sink toward the
                 // player's height.
@@ -297,9 +297,9 @@ public class EnemyAnimation : MonoBehaviour
                     float step = this.step * Time.deltaTime;
                     GetComponent<Animation>().Play("Fire_walking");
 
-                    Vector3 positionEnemey = Vector3.MoveTowards(transform.position, player.transform.position, step);
+                    Vector3 positionEnemy = Vector3.MoveTowards(transform.position, player.transform.position, step);
 
-                    transform.position = new Vector3(positionEnemey.x, transform.position.y, positionEnemey.z);
+                    transform.position = new Vector3(positionEnemy.x, transform.position.y, positionEnemy.z);
                 }
                 else
                 {
@@ -317,7 +317,7 @@ public class EnemyAnimation : MonoBehaviour
             if (Global.isEnemyDie)
             {
                 GetComponent<Animation>().Play("Fire_standing");
-                transform.LookAt(obj.transform.position);
+                transform.LookAt(playerPointer.transform.position);
             }
             else
             {
@@ -401,9 +401,9 @@ public class EnemyAnimation : MonoBehaviour
             float step = this.step * Time.deltaTime;
             GetComponent<Animation>().Play("Fire_walking");
 
-            Vector3 positionEnemey = Vector3.MoveTowards(transform.position, player.transform.position, step);
+            Vector3 positionEnemy = Vector3.MoveTowards(transform.position, player.transform.position, step);
 
-            transform.position =new Vector3(positionEnemey.x,transform.position.y,positionEnemey.z);
+            transform.position =new Vector3(positionEnemy.x,transform.position.y,positionEnemy.z);
         }
         else if(this.transform.gameObject.name  == "Enemy1")
         {

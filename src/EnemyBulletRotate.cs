@@ -109,14 +109,14 @@ public class EnemyBulletRotate : MonoBehaviour
     
     public void stopeffects()
     {
-        Transform smokeDeath;
-        Transform spardeath;
+        Transform flame;
+        Transform sparks;
             
-            smokeDeath = model.transform.Find("Flame");
-            spardeath = model.transform.Find("Sparks");
+            flame = model.transform.Find("Flame");
+            sparks = model.transform.Find("Sparks");
            
-           smokeDeath.gameObject.SetActive(false);
-            spardeath.gameObject.SetActive(false);
+           flame.gameObject.SetActive(false);
+            sparks.gameObject.SetActive(false);
     }
 	
 }

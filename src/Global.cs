@@ -32,7 +32,7 @@ public class Global : MonoBehaviour
 
     public static bool isPause;
 
-    public static string languge = "E";
+    public static string language = "E";
 
     public static int terrainCheck = 0;
     public static bool isDialog = false;
@@ -61,7 +61,7 @@ public class Global : MonoBehaviour
     /// </summary>
     public static float ForceShoot;
 
-    public static void loadDefluatValue()
+    public static void loadDefaultValue()
     {
         // Both values are reset to 500, and the health label shows currentHealth / 5 as a percent,
         // so 500 reads as 100%.
@@ -72,17 +72,17 @@ public class Global : MonoBehaviour
 
     void Start()
     {
-        loadDefluatValue();
+        loadDefaultValue();
         // Only Chinese (plain, Simplified or Traditional, as devices report it) selects "C"; every
         // other system language falls back to "E".
         if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
-            Global.languge = "C";
+            Global.language = "C";
             //CN
         }
 
         else{
-            Global.languge = "E";
+            Global.language = "E";
             //English
         }
     }

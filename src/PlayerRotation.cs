@@ -19,7 +19,7 @@ public class PlayerRotation : MonoBehaviour
     public GameObject prefebRLPartical;
     public GameObject gunFireFlamePos;
     public GameObject gunFireFlame;
-    private GameObject prefebRL;
+    private GameObject firedRocket;
     public GameObject prefabExplosion;
 
 
@@ -434,8 +434,8 @@ public class PlayerRotation : MonoBehaviour
         {
             counterRL--;
             prefebRLPartical.gameObject.SetActive(true);
-            prefebRL = Instantiate<GameObject>(this.rlRocket, this.rlRocket.transform.position, this.rlRocket.transform.rotation);
-            prefebRL.GetComponent<Rigidbody>().AddForce(this.transform.TransformDirection(new Vector3(0, 0, 1800)));
+            firedRocket = Instantiate<GameObject>(this.rlRocket, this.rlRocket.transform.position, this.rlRocket.transform.rotation);
+            firedRocket.GetComponent<Rigidbody>().AddForce(this.transform.TransformDirection(new Vector3(0, 0, 1800)));
 
             if (rlGunBurst > 0)
             {
@@ -567,7 +567,7 @@ public class PlayerRotation : MonoBehaviour
                 explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation) as GameObject;
 
                 Destroy(explosion, 2.0f);
-                Destroy(prefebRL);
+                Destroy(firedRocket);
                 if (hit.collider.name != "Terrain" && hit.collider.tag != "Untagged")
                     Destroy(hit.collider.gameObject);
             }
@@ -577,7 +577,7 @@ public class PlayerRotation : MonoBehaviour
                 if (PlayerPrefs.GetString("Sound") == "True")
                     AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
                 Destroy(explosion, 2.0f);
-                Destroy(prefebRL);
+                Destroy(firedRocket);
             }
 		}
     }
@@ -757,7 +757,7 @@ public class PlayerRotation : MonoBehaviour
     public virtual void replayBtnScirpt()
     {
         Time.timeScale = 1;
-        Global.loadDefluatValue();
+        Global.loadDefaultValue();
         Application.LoadLevel(0);
         
     }

@@ -286,11 +286,11 @@ public class PlayerTests : Scene
             CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
             Level.Put("Global").AddComponent<Global>();
             Engine.Step();
-            Assert.Equal("C", Global.languge);
+            Assert.Equal("C", Global.language);
             CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
             Level.Put("Global").AddComponent<Global>();
             Engine.Step();
-            Assert.Equal("E", Global.languge);
+            Assert.Equal("E", Global.language);
         }
         finally
         {
