@@ -42,7 +42,6 @@ public static class Level
         spawn.AddComponent<BoxCollider>().size = V(1, 2, 1);
         Put("PlayerPointer", V(0, 1, 0), "PlayerPointer");
         Put("EnemyFirePos", V(0, 1, 0));
-        Put("GunCamera", V(0, 1.5f, 0));
         Put("Apache(Clone)", V(30, 20, 30)).AddComponent<AudioSource>();
         Put("HeliCamera").AddComponent<folowHeli>();
         Put("Military_gate1", V(-20, 1.5f, 20), "Military").AddComponent<BoxCollider>().size = V(4, 3, 1);

@@ -197,7 +197,7 @@ public class EnemyAnimation : MonoBehaviour
                         // This moves localSpeed units per second along the model's forward axis;
                         // with localSpeed 9 at 60 fps that is 0.15 units per frame.
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
 
                     }
@@ -215,7 +215,7 @@ public class EnemyAnimation : MonoBehaviour
                         me.eulerAngles = new Vector3(0, me.eulerAngles.y, 0);
 
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
                     }
                     else
@@ -257,7 +257,7 @@ public class EnemyAnimation : MonoBehaviour
                         me.rotation = Quaternion.Slerp(model.rotation, Quaternion.LookRotation(point1.position - me.position), Time.deltaTime * 9);
                         me.eulerAngles = new Vector3(0, me.eulerAngles.y, 0);
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
                     }
                     else
@@ -273,7 +273,7 @@ public class EnemyAnimation : MonoBehaviour
                         me.rotation = Quaternion.Slerp(model.rotation, Quaternion.LookRotation(point2.position - me.position), Time.deltaTime * 9);
                         me.eulerAngles = new Vector3(0, me.eulerAngles.y, 0);
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
                     }
                     else
@@ -330,7 +330,7 @@ public class EnemyAnimation : MonoBehaviour
                         me.rotation = Quaternion.Slerp(model.rotation, Quaternion.LookRotation(point1.position - me.position), Time.deltaTime * 9);
                         me.eulerAngles = new Vector3(0, me.eulerAngles.y, 0);
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
                     }
                     else
@@ -347,7 +347,7 @@ public class EnemyAnimation : MonoBehaviour
                         me.eulerAngles = new Vector3(0, me.eulerAngles.y, 0);
 
                         Vector3 forward = model.TransformDirection(0, 0, localSpeed);
-                        GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forward * Time.deltaTime);
+                        GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forward * Time.deltaTime);
                         model.GetComponent<Animation>().Play(moveAnim.name);
                     }
                     else

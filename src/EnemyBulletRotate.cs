@@ -75,7 +75,7 @@ public class EnemyBulletRotate : MonoBehaviour
                 // by default, 0 at point1, and back to its start value once point1 is out of reach.
                 localSpeed = (int)tempspeed;
                 Vector3 forwardMove = model.TransformDirection (0,0, localSpeed);
-                GetComponent<Rigidbody> ().MovePosition (new Vector3 (GetComponent<Rigidbody> ().position.x, GetComponent<Rigidbody> ().position.y, GetComponent<Rigidbody> ().position.z) + forwardMove * Time.deltaTime);
+                GetComponent<Rigidbody> ().MovePosition (GetComponent<Rigidbody> ().position + forwardMove * Time.deltaTime);
                 
                    model.GetComponent<Animation>().Play (moveAnim.name);
            

@@ -40,7 +40,7 @@ public class EnemyPositioning : MonoBehaviour
 
 
                     Vector3 forwardMove = model.TransformDirection(0, 0, localSpeed);
-                    GetComponent<Rigidbody>().MovePosition(new Vector3(GetComponent<Rigidbody>().position.x, GetComponent<Rigidbody>().position.y, GetComponent<Rigidbody>().position.z) + forwardMove * Time.deltaTime);
+                    GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + forwardMove * Time.deltaTime);
 
                    model.GetComponent<Animation>().Play (moveAnim.name);
 		

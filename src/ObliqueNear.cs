@@ -9,7 +9,7 @@ public class ObliqueNear : MonoBehaviour
 		// q is the frustum corner opposite the clip plane, brought back from clip space.
 		Vector4 q = projection.inverse * new Vector4 (Mathf.Sign (clipPlane.x), Mathf.Sign (clipPlane.y), 1f, 1f);
 		// Scaling by 2 / dot(plane, q) keeps that corner on the new far plane.
-		var c = (Vector4)clipPlane * (2f / Vector4.Dot (clipPlane, q));
+		var c = clipPlane * (2f / Vector4.Dot (clipPlane, q));
 		// third row = clip plane - fourth row
 		projection [2] = c.x - projection [3];
 		projection [6] = c.y - projection [7];
@@ -21,8 +21,7 @@ public class ObliqueNear : MonoBehaviour
 	
 	public virtual  void OnPreCull ()
 	{
-		var cameraComp = (GetComponent (typeof(Camera)) as Camera);
-		var camera = cameraComp;
+		var camera = GetComponent (typeof(Camera)) as Camera;
 		var projection = camera.projectionMatrix;
 		var viewMat = camera.worldToCameraMatrix;
 		
@@ -34,9 +33,7 @@ public class ObliqueNear : MonoBehaviour
 		var clipPlane = (Vector4)viewNormal;
 		clipPlane.w = -Vector3.Dot (viewNormal, viewPosition);
 		
-		var cameraComp2 = (GetComponent (typeof(Camera)) as Camera);
-		var camera2 = cameraComp2;
-		camera2.projectionMatrix = CalculateObliqueMatrix (projection, clipPlane);
+		camera.projectionMatrix = CalculateObliqueMatrix (projection, clipPlane);
 	}
 	
 	public virtual  void Main ()

@@ -167,20 +167,20 @@ public class PlayerRotation : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        rectFire = new Rect(SW - (SH * (float)0.35), SH - (SH * (float)0.82), ((SH * (float)0.216)), (SH * (float)0.216));
+        rectFire = new Rect(SW - (SH * 0.35f), SH - (SH * 0.82f), ((SH * 0.216f)), (SH * 0.216f));
         
         cameraVec = cameraPos.transform.position;
         this.loadResources();
-        startTime = (float)10;
+        startTime = 10f;
 
-        btnHealthWidth = (int)(SH * (float)0.332);
-        btnHealthHeight = (int)(SH * (float)0.043);
-        btnHealthX = (int)(SH * (float)0.02);
-        btnHealthY = (int)(SH * (float)0.02);
+        btnHealthWidth = (int)(SH * 0.332f);
+        btnHealthHeight = (int)(SH * 0.043f);
+        btnHealthX = (int)(SH * 0.02f);
+        btnHealthY = (int)(SH * 0.02f);
 
         weaponAnimator.Play("weapon_dialog_out");
         isSnipper = false;
-        SelWeapon = PlayerPrefs.GetInt("SelectedGun", 1); ;
+        SelWeapon = PlayerPrefs.GetInt("SelectedGun", 1);
         currentWeaponImage[SelWeapon - 1].gameObject.SetActive(true);
         isPause = false;
     }
@@ -238,7 +238,6 @@ public class PlayerRotation : MonoBehaviour
         if (Global.isFailed && Global.isPause)
             return;
 
-        Transform gunCamTrans = GameObject.Find("GunCamera").transform;
         if (isPause)
             return;
 
@@ -306,14 +305,14 @@ public class PlayerRotation : MonoBehaviour
        
         if (Global.currentHealth <= 0)
         {
-            GUI.DrawTexture(new Rect(SW * (float)0.2, SH * (float)0.2, SW * (float)0.6, SH * (float)0.6), texBGOver);
-            if (GUI.Button(new Rect(SW * (float)0.25, SH * (float)0.5, SW * (float)0.18, SH * (float)0.11), string.Empty, texRestart))
+            GUI.DrawTexture(new Rect(SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.6f), texBGOver);
+            if (GUI.Button(new Rect(SW * 0.25f, SH * 0.5f, SW * 0.18f, SH * 0.11f), string.Empty, texRestart))
             {
                 StartCoroutine(Load());
                 Application.LoadLevel(1);
             }
 
-            if (GUI.Button(new Rect(SW * (float)0.57, SH * (float)0.5, SW * (float)0.18, SH * (float)0.11), string.Empty, texMenu))
+            if (GUI.Button(new Rect(SW * 0.57f, SH * 0.5f, SW * 0.18f, SH * 0.11f), string.Empty, texMenu))
             {
                 StartCoroutine(Load());
                 Application.LoadLevel(0);
@@ -350,14 +349,14 @@ public class PlayerRotation : MonoBehaviour
             if (GameObject.Find("Apache(Clone)"))
                 GameObject.Find("Apache(Clone)").GetComponent<AudioSource>().enabled = false;
 
-            GUI.DrawTexture(new Rect(SW * (float)0.2, SH * (float)0.2, SW * (float)0.6, SH * (float)0.6), texBGPause);
-            if (GUI.Button(new Rect(SW * (float)0.375, SH * (float)0.4, SW * (float)0.24, SH * (float)0.13), string.Empty, texResume))
+            GUI.DrawTexture(new Rect(SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.6f), texBGPause);
+            if (GUI.Button(new Rect(SW * 0.375f, SH * 0.4f, SW * 0.24f, SH * 0.13f), string.Empty, texResume))
             {
                 isPause = false;
                 isAdsPause = true;
             }
 
-            if (GUI.Button(new Rect(SW * (float)0.27, SH * (float)0.57, SW * (float)0.18, SH * (float)0.11), string.Empty, texRestart))
+            if (GUI.Button(new Rect(SW * 0.27f, SH * 0.57f, SW * 0.18f, SH * 0.11f), string.Empty, texRestart))
             {
                 StartCoroutine(Load());
                 isPause = false;
@@ -365,7 +364,7 @@ public class PlayerRotation : MonoBehaviour
                 isAdsPause = true;
             }
 
-            if (GUI.Button(new Rect(SW * (float)0.55, SH * (float)0.57, SW * (float)0.18, SH * (float)0.11), string.Empty, texMenu))
+            if (GUI.Button(new Rect(SW * 0.55f, SH * 0.57f, SW * 0.18f, SH * 0.11f), string.Empty, texMenu))
             {
                 StartCoroutine(Load());
                 isPause = false;
@@ -492,10 +491,6 @@ public class PlayerRotation : MonoBehaviour
 
     public virtual void checkTarget()
     {
-        RaycastHit targetHit = new RaycastHit();
-        Vector3 postion = new Vector3(Screen.width * 0.465F, Screen.height * 0.55f, Screen.width * 0.465F);
-        Ray ray = Camera.main.ScreenPointToRay(postion);
-
         if (Physics.Raycast(this.transform.position, this.transform.forward, out hit, Mathf.Infinity, layerMask))
         {
             Global.isHit = true;
@@ -542,7 +537,6 @@ public class PlayerRotation : MonoBehaviour
 
 	public virtual IEnumerator checkHit()
 	{
-        Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5F, 0.5F, 0F));
 		// Its own hit, as checkTarget rewrites the shared one from OnGUI during the waits below.
 		RaycastHit hit;
 
@@ -564,7 +558,7 @@ public class PlayerRotation : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 if (PlayerPrefs.GetString("Sound") == "True")
                     AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
-                explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation) as GameObject;
+                explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation);
 
                 Destroy(explosion, 2.0f);
                 Destroy(firedRocket);
@@ -573,7 +567,7 @@ public class PlayerRotation : MonoBehaviour
             }
             else if(hit.collider.tag=="Tower" || hit.collider.tag == "Untagged" || hit.collider.tag =="Terrain")
             {
-                explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation) as GameObject;
+                explosion = Instantiate(prefabExplosion, hit.point, this.transform.rotation);
                 if (PlayerPrefs.GetString("Sound") == "True")
                     AudioSource.PlayClipAtPoint(blastFireSound, this.transform.position);
                 Destroy(explosion, 2.0f);

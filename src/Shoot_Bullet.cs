@@ -17,7 +17,7 @@ public class Shoot_Bullet : UnityEngine.MonoBehaviour {
         // Fires once per physics step for as long as Global.isFire stays set, and once for a press.
         if ((spacePressed || Global.isFire)) {
             spacePressed = false;
-            UnityEngine.Rigidbody clone = (UnityEngine.Rigidbody)UnityEngine.Object.Instantiate(projectile,transform.position,UnityEngine.Quaternion.identity);
+            UnityEngine.Rigidbody clone = UnityEngine.Object.Instantiate(projectile,transform.position,UnityEngine.Quaternion.identity);
             // Local -x turned into world space, so speed 10 moves the clone 10 units per second.
             clone.velocity = transform.TransformDirection(new UnityEngine.Vector3(-speed,0,0));
             UnityEngine.Object.Destroy(clone.gameObject,5);

@@ -71,7 +71,7 @@ public class StairSoldierAI : MonoBehaviour
                 // Local up is world up here, so this climbs straight upward. With localSpeed 0.8
                 // that is 0.8 units per second.
                 Vector3 forwardMove = model.TransformDirection (0, localSpeed, 0);
-                GetComponent<Rigidbody> ().MovePosition (new Vector3 (GetComponent<Rigidbody> ().position.x, GetComponent<Rigidbody> ().position.y, GetComponent<Rigidbody> ().position.z) + forwardMove * Time.deltaTime);
+                GetComponent<Rigidbody> ().MovePosition (GetComponent<Rigidbody> ().position + forwardMove * Time.deltaTime);
                 
                   model.GetComponent<Animation>().Play (moveAnim.name);
               } 
@@ -114,8 +114,6 @@ public class StairSoldierAI : MonoBehaviour
             // lines.
             Vector3 fwd = checkHitByEnemy.transform.position - this.transform.position;
 
-            hit = new RaycastHit();
-            int fire = Random.Range(0, 5);
             if (Physics.Raycast(this.transform.position, fwd, out hit))
             {
                 if (hit.collider.tag == "Player")

@@ -61,9 +61,6 @@ namespace UnityEngine
         Matrix4x4? projection;
         public float fieldOfView = 60;
 
-        public static Camera main =>
-            GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-
         /// <summary>Until set: the perspective of fieldOfView and the screen's aspect, near 0.3, far 1000.</summary>
         public Matrix4x4 projectionMatrix
         {
@@ -88,19 +85,6 @@ namespace UnityEngine
                 return Matrix4x4.Rows(Row(right), Row(up), Row(back), new Vector4(0, 0, 0, 1));
             }
         }
-
-        public Ray ViewportPointToRay(Vector3 position)
-        {
-            var toWorld = (projectionMatrix * worldToCameraMatrix).inverse;
-            Vector3 At(float depth)
-            {
-                var p = toWorld * new Vector4(position.x * 2 - 1, position.y * 2 - 1, depth, 1);
-                return new Vector3(p.x, p.y, p.z) / p.w;
-            }
-            return new Ray(At(-1), At(1) - At(-1));
-        }
-
-        public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0));
     }
 
     public class Texture : Object

@@ -171,12 +171,6 @@ namespace UnityEngine
         public static float Max(float a, float b) => Math.Max(a, b);
     }
 
-    public static class Random
-    {
-        /// <summary>max is excluded.</summary>
-        public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
-    }
-
     public record struct Color(float r, float g, float b, float a)
     {
         public static Color red => new Color(1, 0, 0, 1);
@@ -189,11 +183,5 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", x, y, width, height);
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 }
