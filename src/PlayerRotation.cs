@@ -613,7 +613,7 @@ public class PlayerRotation : MonoBehaviour
         weaponList = !weaponList;
         disableAll();
         currentWeaponImage[0].gameObject.SetActive(true);
-        SelWeapon = 1;
+        SelWeapon = WEAPON_TT;
         changeWeapon();
     }
 
@@ -623,7 +623,7 @@ public class PlayerRotation : MonoBehaviour
         weaponList = !weaponList;
         disableAll();
         currentWeaponImage[1].gameObject.SetActive(true);
-        SelWeapon = 2;
+        SelWeapon = WEAPON_GUN;
         changeWeapon();
     }
 
@@ -633,7 +633,7 @@ public class PlayerRotation : MonoBehaviour
         weaponList = !weaponList;
         disableAll();
         currentWeaponImage[2].gameObject.SetActive(true);
-        SelWeapon = 3;
+        SelWeapon = WEAPON_RL;
         changeWeapon();
     }
 
@@ -701,7 +701,7 @@ public class PlayerRotation : MonoBehaviour
         SPlayerProperties.rocketGun.SetActive(false);
         SPlayerProperties.bazokaGun.SetActive(false);
 
-        if (SelWeapon == 3)
+        if (SelWeapon == WEAPON_RL)
         {
             PlayerPrefs.SetInt("SelectedGun", 3);
             PlayerPrefs.Save();
@@ -711,7 +711,7 @@ public class PlayerRotation : MonoBehaviour
            
         }
 
-        if (SelWeapon == 2)
+        if (SelWeapon == WEAPON_GUN)
         {
             PlayerPrefs.SetInt("SelectedGun", 2);
             PlayerPrefs.Save();
@@ -720,7 +720,7 @@ public class PlayerRotation : MonoBehaviour
             SPlayerProperties.GunMachine.SetActive(true);
         }
 
-        if (SelWeapon == 1)
+        if (SelWeapon == WEAPON_TT)
         {
             PlayerPrefs.SetInt("SelectedGun", 1);
             PlayerPrefs.Save();
